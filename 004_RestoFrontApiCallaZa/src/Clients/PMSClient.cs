@@ -65,7 +65,10 @@ namespace Resto.Front.Api.CallaZa.Clients
                         Converters = {new StringEnumConverter()},
                         ReferenceLoopHandling = ReferenceLoopHandling.Ignore
                     }
-                )
+                ),
+                // A transport failure is thrown as it is (HttpRequestException), as the catch
+                // blocks below expect, instead of being captured into the response.
+                TransportExceptionFactory = (request, exception, token) => exception
             };
 
             
@@ -87,7 +90,7 @@ namespace Resto.Front.Api.CallaZa.Clients
                     PluginContext.Log.Error($"Ошибка получения статуса гостя: {response.Error}");
                     // A 404 gets its own message so the cashier learns the room number is unknown
                     // rather than seeing a general failure.
-                    if (response.Error.StatusCode == HttpStatusCode.NotFound)
+                    if (response.StatusCode == HttpStatusCode.NotFound)
                     {
                         throw new OperationCanceledException($"Указанный номер проживания не найден в Eldafen PMS");   
                     }
@@ -179,17 +182,17 @@ namespace Resto.Front.Api.CallaZa.Clients
         {
             try
             {
-                return JsonConvert.DeserializeObject<ErrorResponse>(response.Error.Content)
+                return JsonConvert.DeserializeObject<ErrorResponse>((response.Error as ApiException)?.Content)
                        ?? new ErrorResponse()
                        {
-                           Error = response.Error.Content
+                           Error = (response.Error as ApiException)?.Content
                        };
             }
             catch (Exception)
             {
                 return new ErrorResponse()
                 {
-                    Error = response.Error.Content
+                    Error = (response.Error as ApiException)?.Content
                 };
             }
         }

@@ -17,6 +17,10 @@ namespace Resto.Front.Api.CallaZa.Enums
         NotPaid,
         [EnumMember(Value = "credit")]
         Credit,
+        [EnumMember(Value = "account")]
+        Account,
+        [EnumMember(Value = "room_surcharge")]
+        RoomSurcharge,
 
     }
 }
