@@ -1,0 +1,53 @@
+using System;
+using System.Linq;
+using Xunit;
+
+namespace Resto.Front.Api.CallaZa.Tests
+{
+    public class CallaZaTests : HostTest
+    {
+        [Fact]
+        public void SendOrder_charges_the_order_to_the_booking_and_keeps_a_Pay_record()
+        {
+            var order = RoomChargedOrder("101");
+
+            CallaZa.SendOrder(order, "B-1001");
+
+            var charge = Pms.Charges[order.Id];
+            Assert.Equal(new[] { (450m, 2m), (150m, 1m), (300m, 0m) }, charge.Items.Select(i => (i.Price, i.Quantity)));
+            Assert.Equal("room_surcharge", charge.Status);
+            Assert.Equal(1350m, charge.TotalSum);
+            Assert.Equal("RUB", charge.Currency);
+            var record = new ListStorage<CallaZa.EldafenData>("data.json").GetData(order.Id);
+            Assert.Equal(CallaZa.MethodType.Pay, record.Operation.MethodType);
+            Assert.Equal(CallaZa.Status.Success, record.Operation.Status);
+        }
+
+        [Fact]
+        public void SendOrder_for_a_booking_not_in_the_room_fails_with_the_PMS_error_and_marks_the_record()
+        {
+            var order = RoomChargedOrder("101");
+
+            var e = Assert.Throws<OperationCanceledException>(() => CallaZa.SendOrder(order, "B-1003"));
+
+            Assert.Equal("Booking B-1003 is not checked in to room 101", e.Message);
+            Assert.Equal(CallaZa.Status.Error, new ListStorage<CallaZa.EldafenData>("data.json").GetData(order.Id).Operation.Status);
+        }
+
+        [Fact]
+        public void CancelAndReturn_returns_up_to_the_charge_under_one_Return_record()
+        {
+            var order = RoomChargedOrder("101");
+            CallaZa.SendOrder(order, "B-1001");
+
+            CallaZa.CancelAndReturn(order, 500m, "Гость отказался");
+            CallaZa.CancelAndReturn(order, 300m);
+            var e = Assert.Throws<OperationCanceledException>(() => CallaZa.CancelAndReturn(order));
+
+            Assert.Equal("Ошибка отправки запроса на возврат заказа", e.Message);
+            Assert.Equal(new[] { 500m, 300m }, Pms.Returns[order.Id].Select(r => r.ReturnSum));
+            Assert.Equal("B-1001", Pms.Returns[order.Id][0].BookingId);
+            Assert.Single(CallaZa.Storage.GetAllData(), d => d.OrderId == order.Id && d.Operation.MethodType == CallaZa.MethodType.Return);
+        }
+    }
+}
