@@ -18,7 +18,7 @@ namespace Resto.Front.Api.CallaZa.Tests
         {
             OrderId = order.Id,
             IsRefund = true,
-            CardPayments = new[] { new CardPaymentItem { Name = RoomCharge.Name, Sum = cardSum } },
+            CardPayments = new[] { new CardPaymentItem { Name = CallaZa.CreditPaymentType.Name, Sum = cardSum } },
             CreditSum = 1350m
         };
 
