@@ -106,18 +106,21 @@ namespace EldafenPms
             }
         }
 
+        /// <summary>The guests checked in to the room, or null for an unknown room.</summary>
+        private IEnumerable<Guest> CheckedInGuests(string roomNumber) =>
+            hotel.Rooms.FirstOrDefault(r => r.RoomNumber == roomNumber)?.Guests.Where(g => g.Status == CheckedIn);
+
         private (int, object) RoomStatus(string roomNumber)
         {
-            Room room = hotel.Rooms.FirstOrDefault(r => r.RoomNumber == roomNumber);
-            if (room == null)
+            IEnumerable<Guest> guests = CheckedInGuests(roomNumber);
+            if (guests == null)
                 return (404, new { error = $"Room {roomNumber} not found" });
-            return (200, new { roomNumber, guests = room.Guests.Where(g => g.Status == CheckedIn) });
+            return (200, new { roomNumber, guests });
         }
 
         private (int, object) Order(Charge charge)
         {
-            Room room = hotel.Rooms.FirstOrDefault(r => r.RoomNumber == charge.RoomNumber);
-            if (room == null || !room.Guests.Any(g => g.BookingId == charge.BookingId && g.Status == CheckedIn))
+            if (CheckedInGuests(charge.RoomNumber)?.Any(g => g.BookingId == charge.BookingId) != true)
                 return (422, new { error = $"Booking {charge.BookingId} is not checked in to room {charge.RoomNumber}" });
             Charges[charge.OrderNumber] = charge;
             PrintFolio(charge.BookingId);

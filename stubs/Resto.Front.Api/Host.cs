@@ -31,11 +31,11 @@ namespace Resto.Front.Api.Host
         public IUser AuthenticateByPin(string pin) =>
             Users.FirstOrDefault(u => u.Pin == pin) ?? throw new UnauthorizedAccessException("No user has this PIN");
 
-        public IOrder GetOrderById(Guid orderId) => Orders.Single(o => o.Id == orderId);
+        public IOrder GetOrderById(Guid orderId) => Find(orderId);
 
         public PastOrder GetPastOrder(Guid orderId)
         {
-            Order order = Orders.Single(o => o.Id == orderId);
+            Order order = Find(orderId);
             return new PastOrder
             {
                 OrderId = order.Id,
@@ -47,7 +47,7 @@ namespace Resto.Front.Api.Host
         public Restaurant GetHostRestaurant() => Restaurant;
 
         public void AddOrderExternalData(string key, ExternalDataItem item, IOrder order, IUser credentials) =>
-            Orders.Single(o => o.Id == order.Id).ExternalData[key] = item;
+            Find(order.Id).ExternalData[key] = item;
 
         public void AddNotificationMessage(string message, string source, TimeSpan? timeout) => Show("NOTIFICATION", message, source);
 
@@ -58,6 +58,8 @@ namespace Resto.Front.Api.Host
             ChequeTaskProcessors.Add(processor);
             return new Unsubscriber(() => ChequeTaskProcessors.Remove(processor));
         }
+
+        private Order Find(Guid orderId) => Orders.Single(o => o.Id == orderId);
 
         private void Show(string kind, string message, string source)
         {
