@@ -39,6 +39,8 @@ namespace Resto.Front.Api.CallaZa
 
         private static List<Guid> stornedOrders = new List<Guid>();
 
+        private static bool ownsUiDispatcher;
+
         /// <summary>
         /// Looked up again on every access, so a changed payment type or paymentName setting is
         /// picked up without a restart. It yields null when no payment type matches both the kind
@@ -112,14 +114,13 @@ namespace Resto.Front.Api.CallaZa
             subscriptions.Push(PluginContext.Notifications.BeforePaymentAdded.Subscribe(BeforePaymentAdded));
             subscriptions.Push(PluginContext.Notifications.OrderStorned.Subscribe(OrderStorned));
             currency = PluginContext.Operations.GetHostRestaurant().Currency.IsoName;
-            // A cancelled bill returns the order's full sum, because no sum is passed to
-            // CancelAndReturn.
+            // A cancelled bill returns only what was charged to the room, as a storno does.
             subscriptions.Push(PluginContext.Notifications.OrderBillCancelled.Subscribe((context) =>
             {
                 if (context.Item1.Payments.Any(p => p.Type.Id == CreditPaymentType.Id))
                 {
                     PluginContext.Log.Info("OrderBillCancelled");
-                    CancelAndReturn(context.Item1);
+                    CancelAndReturn(context.Item1, context.Item1.Payments.Where(p => p.Type.Id == CreditPaymentType.Id).Sum(p => p.Sum));
                 }
             }));
             subscriptions.Push(PluginContext.Operations.RegisterChequeTaskProcessor(new ChequeTaskProcessor()));
@@ -225,6 +226,8 @@ namespace Resto.Front.Api.CallaZa
                 catch (Exception e)
                 {
                     PluginContext.Log.Error(e.Message);
+                    PluginContext.Operations.AddWarningMessage(e.Message, "CallaZa");
+                    throw;
                 }
             }
         }
@@ -235,7 +238,7 @@ namespace Resto.Front.Api.CallaZa
             string externalData = JsonConvert.SerializeObject(new EldafenExternalData { BookingId = bookingId, RoomNumber = roomNumber, Sum = sum });
             PluginContext.Log.Info("AddOrderExternalData\r\n" + externalData);
             // The external data is stored under "CashlessTD", the key ReturnPastOrder looks up.
-            os.AddOrderExternalData("CashlessTD", new ExternalDataItem(externalData, true), PluginContext.Operations.GetOrderById(order.Id), os.AuthenticateByPin("12344321"));
+            os.AddOrderExternalData("CashlessTD", new ExternalDataItem(externalData, true), PluginContext.Operations.GetOrderById(order.Id), os.AuthenticateByPin(Settings.Default.pin));
         }
 
         private static void SaveToStorage(IOrder order, string roomNumber, Guest guest)
@@ -402,15 +405,23 @@ namespace Resto.Front.Api.CallaZa
             if (!Settings.Default.integrationActive)
                 return;
             PluginContext.Log.Info("NotifyAliveStatus");
-            _client.SendStatus();
+            _client?.SendStatus();
         }
 
         private void StateCallback(object q)
         {
             PluginContext.Log.Info("state_callback");
             PluginContext.Log.Info($"Статус синхронизации: {Settings.Default.integrationActive}");
-            if (Settings.Default.integrationActive)
-                _client.SendStatus();
+            try
+            {
+                if (Settings.Default.integrationActive)
+                    _client.SendStatus();
+            }
+            catch (Exception e)
+            {
+                // An exception left on the timer's thread would end the host's process.
+                PluginContext.Log.Error(e.ToString());
+            }
         }
 
         public void Dispose()
@@ -563,6 +574,7 @@ namespace Resto.Front.Api.CallaZa
             // own thread.
             if (Application.Current == null)
             {
+                ownsUiDispatcher = true;
                 using (ManualResetEvent uiThreadStartedSignal = new ManualResetEvent(false))
                 {
                     Thread thread = new Thread(() =>
@@ -595,6 +607,9 @@ namespace Resto.Front.Api.CallaZa
 
         private static void ShutdownUiDispatcher()
         {
+            // The host's own application and dispatcher are left running.
+            if (!ownsUiDispatcher)
+                return;
             Application.Current.Dispatcher.InvokeShutdown();
             // Waits for the UI thread to exit before disposal completes.
             Application.Current.Dispatcher.Thread.Join();

@@ -23,10 +23,12 @@ namespace Resto.Front.Api.CallaZa
             this.viewModel = viewModel;
             DataContext = viewModel;
             // Window sizes come from setting percentages of the working area of the screen at the
-            // window's position, e.g. 80% of 1920 gives width 1536.
+            // window's position, its pixels turned into device-independent units by the display
+            // scale, e.g. 80% of 1920 pixels at 100% gives width 1536, at 150% width 1024.
             var screen = System.Windows.Forms.Screen.FromPoint(new System.Drawing.Point((int)this.Left, (int)this.Top));
-            Width = (int)(Settings.Default.window_width_percent / 100.0m * screen.WorkingArea.Width);
-            Height = (int)(Settings.Default.window_height_percent / 100.0m * screen.WorkingArea.Height);
+            var dpi = System.Windows.Media.VisualTreeHelper.GetDpi(this);
+            Width = (int)(Settings.Default.window_width_percent / 100.0m * screen.WorkingArea.Width / (decimal)dpi.DpiScaleX);
+            Height = (int)(Settings.Default.window_height_percent / 100.0m * screen.WorkingArea.Height / (decimal)dpi.DpiScaleY);
             FontSize = Settings.Default.font_size;
         }
 

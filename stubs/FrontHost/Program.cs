@@ -38,7 +38,7 @@ namespace Resto.Front.Api.FrontHost
         {
             var operations = new HostOperations { Restaurant = new Restaurant { Currency = new Currency { IsoName = "RUB" } } };
             operations.PaymentTypes.Add(new PaymentType { Name = Settings.Default.paymentName, Kind = PaymentTypeKind.Credit });
-            // The plug-in signs its order changes in with this cashier's PIN.
+            // The plug-in's pin setting names this cashier's PIN; it signs its order changes in with it.
             operations.Users.Add(new User { Name = "Кассир", Pin = "12344321" });
             return operations;
         }

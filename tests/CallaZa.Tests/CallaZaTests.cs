@@ -1,5 +1,10 @@
 using System;
 using System.Linq;
+using Newtonsoft.Json;
+using Resto.Front.Api.CallaZa.Properties;
+using Resto.Front.Api.Data.Orders;
+using Resto.Front.Api.Data.Organization;
+using Resto.Front.Api.UI;
 using Xunit;
 
 namespace Resto.Front.Api.CallaZa.Tests
@@ -48,6 +53,50 @@ namespace Resto.Front.Api.CallaZa.Tests
             Assert.Equal(new[] { 500m, 300m }, Pms.Returns[order.Id].Select(r => r.ReturnSum));
             Assert.Equal("B-1001", Pms.Returns[order.Id][0].BookingId);
             Assert.Single(CallaZa.Storage.GetAllData(), d => d.OrderId == order.Id && d.Operation.MethodType == CallaZa.MethodType.Return);
+        }
+
+        [Fact]
+        public void BeforeProceedOrderPayment_charges_the_chosen_booking_signed_in_with_the_pin_setting()
+        {
+            var order = RoomChargedOrder("101");
+            CallaZa._bookingDictionary[order.Id] = "B-1002";
+            string pin = Settings.Default.pin;
+            Host.Users[0].Pin = "4321";
+            Settings.Default["pin"] = "4321";
+            try
+            {
+                Raise("BeforeProceedOrderPayment", ValueTuple.Create<IOrder, IViewManager, IOperationService>(order, null, Host));
+            }
+            finally
+            {
+                Settings.Default["pin"] = pin;
+            }
+
+            Assert.Equal("B-1002", Pms.Charges[order.Id].BookingId);
+            var external = JsonConvert.DeserializeObject<CallaZa.EldafenExternalData>(order.ExternalData["CashlessTD"].Value);
+            Assert.Equal(("B-1002", "101", 1350m), (external.BookingId, external.RoomNumber, external.Sum));
+        }
+
+        [Fact]
+        public void BeforeProceedOrderPayment_stops_a_payment_it_could_not_send()
+        {
+            var order = RoomChargedOrder("101");
+            order.Tables = new Table[0];
+
+            Assert.Throws<ArgumentOutOfRangeException>(() => Raise("BeforeProceedOrderPayment", ValueTuple.Create<IOrder, IViewManager, IOperationService>(order, null, Host)));
+
+            Assert.False(Pms.Charges.ContainsKey(order.Id));
+            Assert.Single(Host.Messages);
+        }
+
+        [Fact]
+        public void StateCallback_sends_the_heartbeat_and_keeps_a_failure_on_the_timer_thread()
+        {
+            Raise("StateCallback", null);
+            Assert.NotNull(Pms.LastHeartbeat);
+
+            Pms.Dispose();
+            Assert.Null(Record.Exception(() => Raise("StateCallback", null)));
         }
     }
 }

@@ -1,5 +1,8 @@
 using System;
 using System.IO;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Runtime.Serialization;
 using Resto.Front.Api.Data.Orders;
 using Resto.Front.Api.FrontHost;
 using Resto.Front.Api.Host;
@@ -26,6 +29,20 @@ namespace Resto.Front.Api.CallaZa.Tests
         }
 
         protected Order RoomChargedOrder(string roomNumber) => Program.RoomChargedOrder(Host, roomNumber);
+
+        /// <summary>Calls one of the plug-in's host handlers on an instance that skipped the WPF constructor.</summary>
+        protected static void Raise(string handler, object argument)
+        {
+            try
+            {
+                typeof(CallaZa).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(FormatterServices.GetUninitializedObject(typeof(CallaZa)), new[] { argument });
+            }
+            catch (TargetInvocationException e)
+            {
+                ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+            }
+        }
 
         public override void Dispose()
         {

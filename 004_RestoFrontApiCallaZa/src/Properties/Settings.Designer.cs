@@ -140,5 +140,14 @@ namespace Resto.Front.Api.CallaZa.Properties {
                 return ((int)(this["retryDelaySeconds"]));
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("12344321")]
+        public string pin {
+            get {
+                return ((string)(this["pin"]));
+            }
+        }
     }
 }
