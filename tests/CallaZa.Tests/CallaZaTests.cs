@@ -55,6 +55,9 @@ namespace Resto.Front.Api.CallaZa.Tests
             Assert.Single(CallaZa.Storage.GetAllData(), d => d.OrderId == order.Id && d.Operation.MethodType == CallaZa.MethodType.Return);
         }
 
+        private void ProceedPayment(IOrder order) =>
+            Raise("BeforeProceedOrderPayment", ValueTuple.Create<IOrder, IViewManager, IOperationService>(order, null, Host));
+
         [Fact]
         public void BeforeProceedOrderPayment_charges_the_chosen_booking_signed_in_with_the_pin_setting()
         {
@@ -65,7 +68,7 @@ namespace Resto.Front.Api.CallaZa.Tests
             Settings.Default["pin"] = "4321";
             try
             {
-                Raise("BeforeProceedOrderPayment", ValueTuple.Create<IOrder, IViewManager, IOperationService>(order, null, Host));
+                ProceedPayment(order);
             }
             finally
             {
@@ -83,7 +86,7 @@ namespace Resto.Front.Api.CallaZa.Tests
             var order = RoomChargedOrder("101");
             order.Tables = new Table[0];
 
-            Assert.Throws<ArgumentOutOfRangeException>(() => Raise("BeforeProceedOrderPayment", ValueTuple.Create<IOrder, IViewManager, IOperationService>(order, null, Host)));
+            Assert.Throws<ArgumentOutOfRangeException>(() => ProceedPayment(order));
 
             Assert.False(Pms.Charges.ContainsKey(order.Id));
             Assert.Single(Host.Messages);
