@@ -129,7 +129,7 @@ namespace Resto.Front.Api.CallaZa
             // start of each cafe session, so records never outlive the session they were made in.
             subscriptions.Push(PluginContext.Notifications.CafeSessionOpening.Subscribe(x =>
             {
-                Storage.RemoveAllata();
+                Storage.RemoveAllData();
                 Storage.Save();
             }));
             // sendStatus is used both as the first delay and as the period, in milliseconds. The
@@ -256,7 +256,7 @@ namespace Resto.Front.Api.CallaZa
             Storage.AddData(data);
         }
 
-        private Guest GetCurrentBookingInfo(IViewManager vm, BookingInfoResponse bookings)
+        private Guest GetCurrentBookingInfo(IViewManager viewManager, BookingInfoResponse bookings)
         {
             try
             {
@@ -266,7 +266,7 @@ namespace Resto.Front.Api.CallaZa
                 // dialog closes, and an exception thrown inside it comes back out of Invoke.
                 Application.Current.Dispatcher.Invoke(() =>
                 {
-                    window = new Reservation(vm, reservationViewModel);
+                    window = new Reservation(viewManager, reservationViewModel);
                     window.ShowDialog();
                    
                     if (string.IsNullOrEmpty(window.GuestId))
@@ -408,7 +408,7 @@ namespace Resto.Front.Api.CallaZa
             _client?.SendStatus();
         }
 
-        private void StateCallback(object q)
+        private void StateCallback(object state)
         {
             PluginContext.Log.Info("state_callback");
             PluginContext.Log.Info($"Статус синхронизации: {Settings.Default.integrationActive}");
@@ -458,7 +458,7 @@ namespace Resto.Front.Api.CallaZa
         /// <summary>
         /// isPaid chooses the order status: Account when true, RoomSurcharge otherwise.
         /// </summary>
-        public static void SendOrder(IOrder order, string bookinId, bool isPaid = false)
+        public static void SendOrder(IOrder order, string bookingId, bool isPaid = false)
         {
             // An earlier Pay record for the order is reused, so a resend updates it instead of
             // adding a new one.
@@ -473,7 +473,7 @@ namespace Resto.Front.Api.CallaZa
                 {
                     data = new EldafenData
                     {
-                        BookingId = bookinId,
+                        BookingId = bookingId,
                         OrderId = order.Id,
                         RoomNumber = roomNumber
                     };
@@ -486,7 +486,7 @@ namespace Resto.Front.Api.CallaZa
                     OrderNumber = order.Id,
                     Items = GetOrderItems(order.Items),
                     RoomNumber = roomNumber,
-                    BookingId = bookinId,
+                    BookingId = bookingId,
                     TotalSum = order.ResultSum,
                     Currency = currency,
                     Status = isPaid ? Enums.OrderStatus.Account : Enums.OrderStatus.RoomSurcharge,
@@ -544,18 +544,18 @@ namespace Resto.Front.Api.CallaZa
             if (stornedOrders.Contains(orderId))
                 return;
             var order = PluginContext.Operations.GetPastOrder(orderId);
-            var externalD = order.PublicExternalData.ContainsKey("CashlessTD") ? order.PublicExternalData["CashlessTD"] : null;
-            if (externalD == null)
+            var externalData = order.PublicExternalData.ContainsKey("CashlessTD") ? order.PublicExternalData["CashlessTD"] : null;
+            if (externalData == null)
             {
                 // A past order paid by room charge but lacking booking data stops the storno with
                 // an error instead of skipping the return.
                 if (order.Payments.Any(x => x.PaymentType.Id == CreditPaymentType.Id))
                     throw new PaymentActionFailedException("ERROR", false);
             }
-            if (externalD == null)
+            if (externalData == null)
                 return;
-            PluginContext.Log.Info("Past order return\r\n" + externalD);
-            var data = JsonConvert.DeserializeObject<EldafenExternalData>(externalD);
+            PluginContext.Log.Info("Past order return\r\n" + externalData);
+            var data = JsonConvert.DeserializeObject<EldafenExternalData>(externalData);
             CancelAndReturnPastOrder(order, data.BookingId, sum, reason);
             // The id is recorded only after the return call succeeds, so a failed return can be
             // retried.

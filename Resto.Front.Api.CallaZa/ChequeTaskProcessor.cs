@@ -109,7 +109,7 @@ namespace Resto.Front.Api.CallaZa
 
                 return null;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 // Rethrows so the cheque action fails rather than going ahead without the return
                 // being reported.

@@ -46,7 +46,7 @@ namespace Resto.Front.Api.CallaZa
             storage.Save();
         }
 
-        internal void RemoveAllata()
+        internal void RemoveAllData()
         {
             storage.RemoveAllData();
         }

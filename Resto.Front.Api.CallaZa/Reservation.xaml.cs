@@ -11,15 +11,15 @@ namespace Resto.Front.Api.CallaZa
         public string GuestId { get; private set; }
         private int selectedIndex = 0;
         private Border lastSelectedBorder;
-        public bool submited { get; private set; }
+        public bool Submitted { get; private set; }
         public string ReservationHeader => "Бронирование для номера " + viewModel.RoomNumber;
-        public IViewManager vm { get; private set; }
+        public IViewManager ViewManager { get; private set; }
 
-        public Reservation(IViewManager vm,
+        public Reservation(IViewManager viewManager,
             ReservationViewModel viewModel)
         {
             InitializeComponent();
-            this.vm = vm;
+            ViewManager = viewManager;
             this.viewModel = viewModel;
             DataContext = viewModel;
             // Window sizes come from setting percentages of the working area of the screen at the
@@ -59,7 +59,7 @@ namespace Resto.Front.Api.CallaZa
                     dialog = new SubmitDialog(data: selectedItem.Name);
                     dialog.ShowDialog();
                 });
-                if (dialog.Submited)
+                if (dialog.Submitted)
                 {
                     this.Close();
                 }

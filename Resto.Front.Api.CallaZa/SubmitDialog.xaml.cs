@@ -13,7 +13,7 @@ namespace Resto.Front.Api.CallaZa
         /// Stays false unless Yes is pressed, so closing the window any other way counts as a
         /// refusal.
         /// </summary>
-        internal bool Submited { get; private set; }
+        internal bool Submitted { get; private set; }
         public SubmitDialog(string data)
         {
             InitializeComponent();
@@ -24,7 +24,7 @@ namespace Resto.Front.Api.CallaZa
         }
         private void Yes_Click(object sender, RoutedEventArgs e)
         {
-            Submited = true;
+            Submitted = true;
             this.Close();
         }
 

@@ -19,7 +19,7 @@ namespace Resto.Front.Api.CallaZa.Tests
             Assert.Equal("B-2", reopened.GetData(orderId).BookingId);
             Assert.Equal("B-1", reopened.GetData(orderId, x => x.BookingId != "B-2").BookingId);
 
-            reopened.RemoveAllata();
+            reopened.RemoveAllData();
             Assert.Empty(new ListStorage<CallaZa.EldafenData>("records.json").GetAllData());
         }
 
