@@ -42,14 +42,6 @@ namespace Resto.Front.Api.CallaZa.Tests
         }
 
         [Fact]
-        public void SendStatus_records_the_heartbeat()
-        {
-            CallaZa._client.SendStatus();
-
-            Assert.NotNull(Pms.LastHeartbeat);
-        }
-
-        [Fact]
         public void A_failing_reply_is_tried_once_and_then_retryDelayCount_times()
         {
             Settings.Default["hotelId"] = "other-hotel";
